@@ -15,6 +15,8 @@ namespace SuperScooter
 
         public CollideType collideType;
         public int Size { get { return SIZE; } }
+        public static new int Width { get { return SIZE; } }
+        public static new int Height { get { return SIZE; } }
 
         //Sets contents of tile object, scaled up by the tile size constant
         public Tile(Texture2D texture, CollideType collideType, int tilePositionX, int tilePositionY)

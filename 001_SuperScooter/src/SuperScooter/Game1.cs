@@ -135,6 +135,7 @@ namespace SuperScooter
             base.Initialize();
             graphics.PreferredBackBufferWidth = CLIENT_WIDTH;
             graphics.PreferredBackBufferHeight = CLIENT_HEIGHT;
+            graphics.ApplyChanges();
         }
 
         /// <summary>

@@ -43,6 +43,7 @@ namespace SuperScooter
 
         private SpriteFont font;
         private bool cheatOn = false;
+        private bool enemiesOn = true;
 
         // Represents current level number
         private int levelNumber;
@@ -295,11 +296,15 @@ namespace SuperScooter
                             break;
                         case '1':
                             tiles[i].Add(new Tile(null, CollideType.Passable, i, rowCount));
+                            if(!enemiesOn)
+                                break;
                             enemies[enemyCount] = new Enemy1(game, new Vector2(i * Tile.Width, rowCount * Tile.Height), ref tiles);
                             enemyCount++;
                             break;
                         case '2':
                             tiles[i].Add(new Tile(null, CollideType.Passable, i, rowCount));
+                            if(!enemiesOn)
+                                break;
                             enemies2[enemy2Count] = new Enemy2(game, new Vector2(i * Tile.Width, rowCount * Tile.Height), ref tiles);
                             enemy2Count++;
                             break;
@@ -479,6 +484,10 @@ namespace SuperScooter
                 cheatOn = true;
             else
                 cheatOn = false;
+        }
+
+        public void setEnemies(bool on) {
+            enemiesOn = on;
         }
 
         private int SizeInTiles(int w) {
