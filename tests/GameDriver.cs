@@ -17,6 +17,7 @@ namespace SuperScooter.Tests
         public readonly Game1 Game;
         readonly List<Keys> keys;
         readonly string workingDirectory = Directory.GetCurrentDirectory();
+        readonly string levelsFolder = Path.Combine(Path.GetTempPath(), "scooter-" + Guid.NewGuid());
 
         public GameDriver()
         {
@@ -63,21 +64,22 @@ namespace SuperScooter.Tests
         //Makes the game read its level files from a folder of the test's own, each level the given rows
         public void UseLevels(params string[] layouts)
         {
-            string folder = Path.Combine(Path.GetTempPath(), "scooter-" + Guid.NewGuid());
-            Directory.CreateDirectory(Path.Combine(folder, "Content", "Levels"));
+            Directory.CreateDirectory(Path.Combine(levelsFolder, "Content", "Levels"));
             for (int n = 1; n <= Game1.MAX_LEVEL; n++)
             {
-                string levels = Path.Combine(folder, "Content", "Levels", "level" + n);
+                string levels = Path.Combine(levelsFolder, "Content", "Levels", "level" + n);
                 File.WriteAllText(levels + ".txt", layouts[Math.Min(n, layouts.Length) - 1]);
                 File.WriteAllText(levels + "Background.txt", ".\n");
                 File.WriteAllText(levels + "Midground.txt", ".\n");
             }
-            Directory.SetCurrentDirectory(folder);
+            Directory.SetCurrentDirectory(levelsFolder);
         }
 
         public void Dispose()
         {
             Directory.SetCurrentDirectory(workingDirectory);
+            if (Directory.Exists(levelsFolder))
+                Directory.Delete(levelsFolder, true);
             keys.Clear();
             Game.Dispose();
         }

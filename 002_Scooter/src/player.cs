@@ -16,7 +16,7 @@ namespace SuperScooter
         const int DEAD_FRAME = 1;
         const float GRAVITY = 0.5f;
         const float MAX_FALL_SPEED = 12f;
-        const float JUMP_SPEED = 11f;
+        const float JUMP_SPEED = 12f;
         const float BOUNCE_SPEED = 8f;
 
         Vector2 position;
