@@ -31,6 +31,28 @@ namespace SuperScooter.Tests
         }
 
         [Fact]
+        public void EachShippedLevelLoadsWithScooterAnAcornASnakeAndACrane()
+        {
+            using (GameDriver driver = new GameDriver())
+            {
+                for (int n = 1; n <= Game1.MAX_LEVEL; n++)
+                {
+                    Level level = new Level(driver.Game, n);
+                    player scooter = null;
+                    Enemy1[] snakes;
+                    Enemy2[] cranes;
+                    level.LoadContent(driver.Game, out snakes, out cranes, ref scooter, "squirrel");
+                    Assert.NotNull(scooter);
+                    Assert.NotNull(snakes[0]);
+                    Assert.NotNull(cranes[0]);
+                    Assert.Equal(15 * 40 - 1, level.LevelSize.Y);
+                    Assert.True(level.FinishLine.X > scooter.Level_position.X);
+                    level.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void EachAcornWinsItsLevelWithATimeBonusAndTheFourthWinsTheGame()
         {
             using (GameDriver driver = new GameDriver())
