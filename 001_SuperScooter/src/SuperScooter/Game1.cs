@@ -340,7 +340,7 @@ namespace SuperScooter
 
             if (kbState.IsKeyDown(Keys.M) && previousKeyboardState.IsKeyDown(Keys.M) == false)
             {
-                MediaPlayer.Volume = MediaPlayer.Volume == 0 ? 100 : 0;
+                MediaPlayer.Volume = MediaPlayer.Volume == 0 ? 1 : 0;
                 playSoundEffects = !playSoundEffects;
             }
             if (kbState.IsKeyDown(Keys.P) && previousKeyboardState.IsKeyDown(Keys.P) == false)
@@ -619,7 +619,7 @@ namespace SuperScooter
                         musicOptionsMenu.Visible = false;
                         if (musicOptionsMenu.CurrentlySelectedItem == _on)
                         {
-                            MediaPlayer.Volume = 100;
+                            MediaPlayer.Volume = 1;
                             inMusicOptions = false;
                             optionsMenu.Visible = true;
                         }
@@ -760,6 +760,7 @@ namespace SuperScooter
                 gameOverWin = false;
                 won = false;
                 level.Dispose();
+                levelActive = false;
                 currentLevel = 1;
             }
             else if (won && kbState.IsKeyDown(Keys.Enter) && previousKeyboardState.IsKeyDown(Keys.Enter) == false)
@@ -791,6 +792,7 @@ namespace SuperScooter
                 if (kbState.IsKeyDown(Keys.Escape) && previousKeyboardState.IsKeyDown(Keys.Escape) == false)
                 {
                     MediaPlayer.Play(bgMusic[0]);
+                    level.Dispose();
                     inMainMenu = true;
                     levelActive = false;
                 }
