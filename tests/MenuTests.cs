@@ -1,3 +1,4 @@
+using System.Threading;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -43,6 +44,14 @@ namespace SuperScooter.Tests
                 driver.Press(Keys.Enter);
                 Assert.True(driver.Get<bool>("inMainMenu"));
                 Assert.False(driver.Get<bool>("inInstructions"));
+
+                //hiding the last visible item leaves the selection where it is
+                menu.MenuItemVisibility("Next", false);
+                menu.MenuItemVisibility("Return to Main Menu", false);
+                Assert.Equal("Prev", menu.CurrentlySelectedItem);
+                Thread hide = new Thread(() => menu.MenuItemVisibility("Prev", false)) { IsBackground = true };
+                hide.Start();
+                Assert.True(hide.Join(5000));
             }
         }
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -49,6 +51,16 @@ namespace SuperScooter.Tests
                     Assert.True(level.FinishLine.X > scooter.Level_position.X);
                     level.Dispose();
                 }
+
+                //a midground layout places the pictures 1 to 5
+                driver.UseLevels("R.p.R\n+++++\n");
+                File.WriteAllText("Content/Levels/level1Midground.txt", "12345\n");
+                Level own = new Level(driver.Game, 1);
+                player ownScooter = null;
+                Enemy1[] noSnakes;
+                Enemy2[] noCranes;
+                own.LoadContent(driver.Game, out noSnakes, out noCranes, ref ownScooter, "squirrel");
+                Assert.Equal("midground5", GameDriver.Get<List<List<Tile>>>(own, "midground")[4][0].Avatar.Name);
             }
         }
 

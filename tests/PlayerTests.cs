@@ -161,6 +161,19 @@ namespace SuperScooter.Tests
         }
 
         [Fact]
+        public void CollisionNeedsTheObjectsToMeetOnBothAxes()
+        {
+            Collideable a = new Collideable();
+            Collideable below = new Collideable();
+            Collideable farBelow = new Collideable();
+            a.SetPosition(Vector2.Zero);
+            below.SetPosition(new Vector2(10, 41));
+            farBelow.SetPosition(new Vector2(200, 41));
+            Assert.True(a.Collision(below));
+            Assert.False(a.Collision(farBelow));
+        }
+
+        [Fact]
         public void FinishesOnlyAtTheAcorn()
         {
             player scooter = Load("R.pX.R",

@@ -123,7 +123,7 @@ namespace SuperScooter
                 foreach (menuItem m in menuList)
                 {
                     if (m.Text == value)
-                        currentSelection = menuList.IndexOf(m);
+                        CurrentlySelectedIndex = menuList.IndexOf(m);
                 }
             }
         }
@@ -189,11 +189,12 @@ namespace SuperScooter
         {
             menuList[currentSelection].Selected = false;
 
+            int tries = 0;
             do
             {
                 currentSelection--;     if (currentSelection < 0)        currentSelection = menuList.Count() - 1;
             }
-            while (menuList[currentSelection].Visible != true);
+            while (menuList[currentSelection].Visible != true && ++tries < menuList.Count());
             
 
             menuList[currentSelection].Selected = true;
@@ -204,11 +205,12 @@ namespace SuperScooter
         {
             menuList[currentSelection].Selected = false;
 
+            int tries = 0;
             do
             {
                 currentSelection++;   if (currentSelection >= menuList.Count()) currentSelection = 0;
             }
-            while (menuList[currentSelection].Visible != true);
+            while (menuList[currentSelection].Visible != true && ++tries < menuList.Count());
             
 
             menuList[currentSelection].Selected = true;
@@ -226,7 +228,7 @@ namespace SuperScooter
         }
         public bool MenuItemVisibility(int index)
         {
-            if (index > 0 && index < menuList.Count())
+            if (index >= 0 && index < menuList.Count())
             {
                 return menuList[index].Visible;
             }
@@ -241,7 +243,7 @@ namespace SuperScooter
                 if (m.Text == text)
                 {
                     m.Visible = visibility;
-                    if (visibility == false)
+                    if (visibility == false && menuList.IndexOf(m) == currentSelection)
                     {
                         m.Selected = false;
                         SelectNext();
@@ -251,10 +253,10 @@ namespace SuperScooter
         }
         public void MenuItemVisibility(int index, bool visibility)
         {
-            if (index > 0 && index < menuList.Count())
+            if (index >= 0 && index < menuList.Count())
             {
                 menuList[index].Visible = visibility;
-                if (visibility == false)
+                if (visibility == false && index == currentSelection)
                 {
                     menuList[index].Selected = false;
                     SelectNext();
@@ -281,8 +283,9 @@ namespace SuperScooter
                     //We determine which font to draw and the alignment.
                     sf = (m.Selected ? selectedFont : normalFont);
 
-                    //Sets the draw color depending on whether the item is selected.
-                    m.DrawColor = (m.Selected ? selectedColor : normalColor);
+                    //Sets the draw color depending on whether the item is selected; an item placed at its own position keeps its own color.
+                    if (!m.Absolute)
+                        m.DrawColor = (m.Selected ? selectedColor : normalColor);
 
                     if (m.Absolute)
                         m.Draw(spriteBatch, sf, normalFont);

@@ -128,6 +128,7 @@ namespace SuperScooter
             //Set the window size
             graphics.PreferredBackBufferWidth = CLIENT_WIDTH;
             graphics.PreferredBackBufferHeight = CLIENT_HEIGHT;
+            graphics.ApplyChanges();
         }
 
         /// <summary>
@@ -724,6 +725,7 @@ namespace SuperScooter
                 gameOverWin = false;
                 won = false;
                 level.Dispose();
+                levelActive = false;
                 currentLevel = INITIAL_LEVEL;
             }
             #region Win Level
@@ -760,6 +762,7 @@ namespace SuperScooter
                 {
                     if (MediaPlayer.State != MediaState.Paused)
                         MediaPlayer.Play(bgMusic[0]);
+                    level.Dispose();
                     inMainMenu = true;
                     levelActive = false;
                 }

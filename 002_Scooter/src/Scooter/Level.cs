@@ -42,6 +42,7 @@ namespace SuperScooter
         private Texture2D stillBackground;
 
         private SpriteFont font;
+        private ContentManager contentFont;
         private bool cheatOn = false;
         private bool enemiesOn = true;
 
@@ -156,11 +157,12 @@ namespace SuperScooter
             backgroundWidth = backSheet[0].Width;
 
             // Load all midgrounds
-            Texture2D[] midSheet = new Texture2D[4];
+            Texture2D[] midSheet = new Texture2D[5];
             midSheet[0] = content.Load<Texture2D>("midground1");
             midSheet[1] = content.Load<Texture2D>("midground2");
             midSheet[2] = content.Load<Texture2D>("midground3");
             midSheet[3] = content.Load<Texture2D>("midground4");
+            midSheet[4] = content.Load<Texture2D>("midground5");
             midgroundWidth = midSheet[0].Width;
 
             // Load the night shade
@@ -168,7 +170,7 @@ namespace SuperScooter
             stillBackground = content.Load<Texture2D>("bg");
 
             // Load the font for level count
-            ContentManager contentFont = new ContentManager(game.Services, "Content/Fonts/");
+            contentFont = new ContentManager(game.Services, "Content/Fonts/");
             font = contentFont.Load<SpriteFont>("happy36");
 
 
@@ -176,9 +178,9 @@ namespace SuperScooter
             string line1 = "level" + levelNumber + ".txt";
             string line2 = "level" + levelNumber + "Background.txt";
             string line3 = "level" + levelNumber + "Midground.txt";
-            StreamReader layout = new StreamReader("Content/Levels/" + line1);
-            StreamReader background = new StreamReader("Content/Levels/" + line2);
-            StreamReader midground = new StreamReader("Content/Levels/" + line3);
+            using StreamReader layout = new StreamReader("Content/Levels/" + line1);
+            using StreamReader background = new StreamReader("Content/Levels/" + line2);
+            using StreamReader midground = new StreamReader("Content/Levels/" + line3);
 
 
             // Read the layout to determine where to put each tile
@@ -357,6 +359,7 @@ namespace SuperScooter
                             break;
                     }
                 }
+                rowCount++;
             } while(!(background.EndOfStream));
 
 
@@ -395,6 +398,7 @@ namespace SuperScooter
                             break;
                     }
                 }
+                rowCount++;
             } while(!(midground.EndOfStream));
         }
 
@@ -474,6 +478,7 @@ namespace SuperScooter
 
         public void Dispose() {
             content.Unload();
+            contentFont.Unload();
         }
 
 
