@@ -157,7 +157,7 @@ namespace SuperScooter
                     
                     if (CheckCollide(bottom, true) || CheckCollide(bottom_right, true))
                     {
-                        while((CheckCollide(bottom, true) || CheckCollide(bottom_right, true)) && i < HORIZONTAL_FRAME_GAP)
+                        while((CheckCollide(bottom, true) || CheckCollide(bottom_right, true)) && i < 10)
                         {   
                             _spritePosition.Y -= 1.0f;
                             SetPosition(_spritePosition);

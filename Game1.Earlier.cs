@@ -181,7 +181,7 @@ namespace SuperScooter
             Rectangle clientBounds = Window.ClientBounds;
             Texture2D mainMenuBg = Content.Load<Texture2D>("Textures/mainMenuBG");
             Texture2D cursorTexture = Content.Load<Texture2D>("Textures/acorn");
-            Vector2 menuPosition = new Vector2(TIME_LIMIT, 250.0f);
+            Vector2 menuPosition = new Vector2(100.0f, 250.0f);
             Color normalColor = new Color(117, 87, 58);
             Color selectedColor = Color.White;
 
@@ -875,11 +875,11 @@ namespace SuperScooter
                     // Move the camera vertically with the player
                     if (player1.Level_position.Y < level.CameraPosition.Y + 150)
                     {
-                        level.MoveCameraVertically(-(SHIFT + 4));
+                        level.MoveCameraVertically(-10);
                     }
                     else if (player1.Level_position.Y > level.CameraPosition.Y + 450)
                     {
-                        level.MoveCameraVertically(SHIFT - 1);
+                        level.MoveCameraVertically(5);
                     }
                 }
                 base.Update(gameTime);
@@ -945,23 +945,23 @@ namespace SuperScooter
                 {
                     case 1:
                         // Draw the first panel of instructions
-                        spriteBatch.Draw(instructionPanels[0], new Vector2(TIME_LIMIT, 276), Color.White);
+                        spriteBatch.Draw(instructionPanels[0], new Vector2(100, 276), Color.White);
                         break;
                     case 2:
                         // Draw the second panel of instructions
-                        spriteBatch.Draw(instructionPanels[1], new Vector2(TIME_LIMIT, 276), Color.White);
+                        spriteBatch.Draw(instructionPanels[1], new Vector2(100, 276), Color.White);
                         break;
                     case 3:
                         // Draw the third panel of instructions
-                        spriteBatch.Draw(instructionPanels[2], new Vector2(TIME_LIMIT, 276), Color.White);
+                        spriteBatch.Draw(instructionPanels[2], new Vector2(100, 276), Color.White);
                         break;
                     case 4:
                         // Draw the fourth panel of instructions
-                        spriteBatch.Draw(instructionPanels[3], new Vector2(TIME_LIMIT, 276), Color.White);
+                        spriteBatch.Draw(instructionPanels[3], new Vector2(100, 276), Color.White);
                         break;
                     default:
                         // Draw the first panel of instructions
-                        spriteBatch.Draw(instructionPanels[0], new Vector2(TIME_LIMIT, 276), Color.White);
+                        spriteBatch.Draw(instructionPanels[0], new Vector2(100, 276), Color.White);
                         break;
                 }
                 spriteBatch.End();

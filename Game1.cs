@@ -1029,9 +1029,9 @@ namespace SuperScooter
                     //draw a colored rectangle around the sound options menu so that it can be read easily
                     spriteBatch.Draw(optionsMenu.BGImage,
                         new Rectangle((int)(soundOptionsMenu.MenuPosition.X), (int)(soundOptionsMenu.MenuPosition.Y) - 1,
-                        DEFAULT_TIME_LIMIT, DEFAULT_TIME_LIMIT),
+                        100, 100),
                         new Rectangle((int)(soundOptionsMenu.MenuPosition.X), (int)(soundOptionsMenu.MenuPosition.Y),
-                        DEFAULT_TIME_LIMIT, DEFAULT_TIME_LIMIT), Color.White);
+                        100, 100), Color.White);
                     soundOptionsMenu.Draw(spriteBatch);
                 }
                 else if (inMusicOptions)
@@ -1039,9 +1039,9 @@ namespace SuperScooter
                     //draw a colored rectangle around the music options menu so that it can be read easily
                     spriteBatch.Draw(optionsMenu.BGImage,
                         new Rectangle((int)(musicOptionsMenu.MenuPosition.X), (int)(musicOptionsMenu.MenuPosition.Y) - 1,
-                        DEFAULT_TIME_LIMIT, DEFAULT_TIME_LIMIT),
+                        100, 100),
                         new Rectangle((int)(musicOptionsMenu.MenuPosition.X), (int)(musicOptionsMenu.MenuPosition.Y),
-                        DEFAULT_TIME_LIMIT, DEFAULT_TIME_LIMIT), Color.White);
+                        100, 100), Color.White);
                     musicOptionsMenu.Draw(spriteBatch);
                 }
                 spriteBatch.End();
