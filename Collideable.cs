@@ -78,7 +78,7 @@ namespace SuperScooter
             if(avatar != null)
                 shell = new Rectangle((int)pos.X, (int)pos.Y, avatar.Width, avatar.Height);
             else
-                shell = new Rectangle((int)pos.X, (int)pos.Y, 40, 40);
+                shell = new Rectangle((int)pos.X, (int)pos.Y, Tile.SIZE, Tile.SIZE);
         }
 
         public virtual void ChangePosition(Vector2 change)
@@ -86,7 +86,7 @@ namespace SuperScooter
             if (avatar != null)
                 shell = new Rectangle(LeftBound + (int)change.X, UpperBound + (int)change.Y, Width, Height);
             else
-                shell = new Rectangle(LeftBound + (int)change.X, UpperBound + (int)change.Y, 40, 40);
+                shell = new Rectangle(LeftBound + (int)change.X, UpperBound + (int)change.Y, Tile.SIZE, Tile.SIZE);
         }
 
         public virtual bool Collision(Collideable c)

@@ -19,7 +19,7 @@ namespace SuperScooter
         public const float SPRITE_ALPHA_CHANGE = 0.05f;
 
         Vector2 _spriteSpeed = new Vector2(0.5f, 0f);
-        Vector2 _spriteBounce = new Vector2(0f, 0.09f);
+        Vector2 _spriteBounce = new Vector2(0f, (float)GRAVITY);
 
         GraphicsDevice graphics;
         Game _game;

@@ -152,7 +152,7 @@ namespace SuperScooter
             #endregion
             #region Load background music
             bgMusic[0] = Content.Load<Song>("Sound/BackMusic2");
-            for (int i = 1; i <= MAX_LEVEL; i++)
+            for (int i = INITIAL_LEVEL; i <= MAX_LEVEL; i++)
             {
                 string name = "Sound/level" + i;
                 bgMusic[i] = Content.Load<Song>(name);

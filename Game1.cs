@@ -353,7 +353,7 @@ namespace SuperScooter
                 playerDead = false;
                 currentInstructionPanel = 1;
                 currentCreditsPanel = 1;
-                currentLevel = 1;
+                currentLevel = INITIAL_LEVEL;
                 
                 
                 if (kbState.IsKeyDown(Keys.Down) && previousKeyboardState.IsKeyDown(Keys.Down) == false)
@@ -761,7 +761,7 @@ namespace SuperScooter
                 won = false;
                 level.Dispose();
                 levelActive = false;
-                currentLevel = 1;
+                currentLevel = INITIAL_LEVEL;
             }
             else if (won && kbState.IsKeyDown(Keys.Enter) && previousKeyboardState.IsKeyDown(Keys.Enter) == false)
             {

@@ -322,10 +322,10 @@ namespace SuperScooter
                 rowCount++;
             } while(!(layout.EndOfStream));
 
-            cameraPosition.X = (int)MathHelper.Clamp(playerStart.X, 3, numCols + 3) * 40;
-            cameraPosition.Y = (int)MathHelper.Clamp(numRows - SizeInTiles(600), CameraVerticalLock, numRows) * 40;
+            cameraPosition.X = (int)MathHelper.Clamp(playerStart.X, 3, numCols + 3) * Tile.SIZE;
+            cameraPosition.Y = (int)MathHelper.Clamp(numRows - SizeInTiles(Game1.CLIENT_HEIGHT), CameraVerticalLock, numRows) * Tile.SIZE;
             nightShadeStart = (nightShadeStart == -1) ? numCols : nightShadeStart;
-            levelSize = new Point(numCols * 40 - 1, numRows * 40 - 1);
+            levelSize = new Point(numCols * Tile.SIZE - 1, numRows * Tile.SIZE - 1);
 
             numBackRows = 0;
             numBackCols = 0;
@@ -403,15 +403,15 @@ namespace SuperScooter
         }
 
         public void MoveCamera(int shift) {
-            if(cameraPosition.X + shift > 80 && cameraPosition.X + shift < LevelSize.X - 80 - 800) {
+            if(cameraPosition.X + shift > 80 && cameraPosition.X + shift < LevelSize.X - 80 - Game1.CLIENT_WIDTH) {
                 cameraPosition.X += shift;
             }
         }
 
         public void MoveCameraVertically(int shift) {
             cameraPosition.Y += shift;
-            if(CameraPosition.Y < CameraVerticalLock * 40 || cameraPosition.Y >
-                (numRows - SizeInTiles(600)) * 40) {
+            if(CameraPosition.Y < CameraVerticalLock * Tile.SIZE || cameraPosition.Y >
+                (numRows - SizeInTiles(Game1.CLIENT_HEIGHT)) * Tile.SIZE) {
                 cameraPosition.Y -= shift;
             }
         }
@@ -421,14 +421,14 @@ namespace SuperScooter
         /// </summary>
         public void Draw(SpriteBatch spriteBatch) {
             // Calculate the visible range of tiles for the background
-            int colstart = (cameraPosition.X / 3 - cameraPosition.X / 3 % 40) / 40 - (SizeInTiles(backgroundWidth));
-            int colend = colstart + (2 * SizeInTiles(backgroundWidth)) + SizeInTiles(800);
+            int colstart = (cameraPosition.X / 3 - cameraPosition.X / 3 % Tile.SIZE) / Tile.SIZE - (SizeInTiles(backgroundWidth));
+            int colend = colstart + (2 * SizeInTiles(backgroundWidth)) + SizeInTiles(Game1.CLIENT_WIDTH);
             // Calculate the visible range of tiles for the midground
-            int colstartM = (cameraPosition.X / 2 - cameraPosition.X / 2 % 40) / 40 - (SizeInTiles(midgroundWidth));
-            int colendM = colstartM + (2 * SizeInTiles(midgroundWidth)) + SizeInTiles(800);
+            int colstartM = (cameraPosition.X / 2 - cameraPosition.X / 2 % Tile.SIZE) / Tile.SIZE - (SizeInTiles(midgroundWidth));
+            int colendM = colstartM + (2 * SizeInTiles(midgroundWidth)) + SizeInTiles(Game1.CLIENT_WIDTH);
             // Calculate the visible range of tiles
-            int colstartT = (cameraPosition.X - cameraPosition.X % 40) / 40 - SizeInTiles(40);
-            int colendT = colstartT + (2 * SizeInTiles(40)) + SizeInTiles(800);
+            int colstartT = (cameraPosition.X - cameraPosition.X % Tile.SIZE) / Tile.SIZE - SizeInTiles(Tile.SIZE);
+            int colendT = colstartT + (2 * SizeInTiles(Tile.SIZE)) + SizeInTiles(Game1.CLIENT_WIDTH);
             if(colstart < 0)
                 colstart = 0;
             if(colstartM < 0)
@@ -467,7 +467,7 @@ namespace SuperScooter
                 }
 
             // Draw the night shade
-            if(nightShadeAlpha < .50 && cameraPosition.X / 40 > nightShadeStart)
+            if(nightShadeAlpha < DARKX_ALPHA_MAX && cameraPosition.X / Tile.SIZE > nightShadeStart)
                 nightShadeAlpha += DARKX_ALPHA_CHANGE;
             spriteBatch.Draw(nightShadeTexture, new Vector2(0, 0), new Color(Color.White, nightShadeAlpha));
            
@@ -496,7 +496,7 @@ namespace SuperScooter
         }
 
         private int SizeInTiles(int w) {
-            return w / 40;
+            return w / Tile.SIZE;
         }
         #endregion
     }
