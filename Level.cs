@@ -18,8 +18,8 @@ namespace SuperScooter
     {
         #region Fields
 
-        private const float DARKX_ALPHA_CHANGE = 0.005f;
-        private const float DARKX_ALPHA_MAX = 0.5f;
+        private const float NIGHT_SHADE_ALPHA_CHANGE = 0.005f;
+        private const float NIGHT_SHADE_ALPHA_MAX = 0.5f;
 
         ContentManager content;
 
@@ -105,18 +105,18 @@ namespace SuperScooter
         public void LoadContent(Game game, out Enemy1[] enemies, out Enemy2[] enemies2, ref player player1, string playerFileName) {
             enemies = new Enemy1[100];
             enemies2 = new Enemy2[100];
-            string name;
+            string line;
             int enemyCount = 0;
             int enemy2Count = 0;
 
             // Load level tiles which the player will be interacting with
             // Load all level ground tiles
             Texture2D gtl = content.Load<Texture2D>("ground_top_left");
-            Texture2D gttc = content.Load<Texture2D>("ground_top_center");
+            Texture2D gtc = content.Load<Texture2D>("ground_top_center");
             Texture2D gtr = content.Load<Texture2D>("ground_top_right");
-            Texture2D glc = content.Load<Texture2D>("ground_bottom_left");
+            Texture2D gbl = content.Load<Texture2D>("ground_bottom_left");
             Texture2D gbc = content.Load<Texture2D>("ground_bottom_center");
-            Texture2D grc = content.Load<Texture2D>("ground_bottom_right");
+            Texture2D gbr = content.Load<Texture2D>("ground_bottom_right");
 
             // Load all level platforms
             Texture2D pl = content.Load<Texture2D>("platform_left");
@@ -124,8 +124,8 @@ namespace SuperScooter
             Texture2D pr = content.Load<Texture2D>("platform_right");
 
             // Load other ground tiles
-            Texture2D gin = content.Load<Texture2D>("ground_inverted_left");
-            Texture2D gine = content.Load<Texture2D>("ground_inverted_right");
+            Texture2D gil = content.Load<Texture2D>("ground_inverted_left");
+            Texture2D gir = content.Load<Texture2D>("ground_inverted_right");
             Texture2D tl = content.Load<Texture2D>("trunkLeft");
             Texture2D tr = content.Load<Texture2D>("trunkRight");
             Texture2D tsl = content.Load<Texture2D>("trunkSplitleft");
@@ -175,12 +175,9 @@ namespace SuperScooter
 
 
             // Read in the level layout
-            string line1 = "level" + levelNumber + ".txt";
-            string line2 = "level" + levelNumber + "Background.txt";
-            string line3 = "level" + levelNumber + "Midground.txt";
-            using StreamReader layout = new StreamReader("Content/Levels/" + line1);
-            using StreamReader background = new StreamReader("Content/Levels/" + line2);
-            using StreamReader midground = new StreamReader("Content/Levels/" + line3);
+            using StreamReader layout = new StreamReader("Content/Levels/level" + levelNumber + ".txt");
+            using StreamReader background = new StreamReader("Content/Levels/level" + levelNumber + "Background.txt");
+            using StreamReader midground = new StreamReader("Content/Levels/level" + levelNumber + "Midground.txt");
 
 
             // Read the layout to determine where to put each tile
@@ -189,14 +186,14 @@ namespace SuperScooter
             tiles = new List<List<Tile>>();
             int rowCount = 0;
             do {
-                name = layout.ReadLine();
-                numCols = name.Length;
+                line = layout.ReadLine();
+                numCols = line.Length;
                 numRows++;
                 for(int i = 0; i < numCols; i++) {
                     tiles.Add(new List<Tile>());
-                    switch(name[i]) {
+                    switch(line[i]) {
                         case '+':
-                            tiles[i].Add(new Tile(gttc, CollideType.Impassable, i, rowCount));
+                            tiles[i].Add(new Tile(gtc, CollideType.Impassable, i, rowCount));
                             break;
                         case ')':
                             tiles[i].Add(new Tile(gtr, CollideType.Impassable, i, rowCount));
@@ -208,10 +205,10 @@ namespace SuperScooter
                             tiles[i].Add(new Tile(gbc, CollideType.Impassable, i, rowCount));
                             break;
                         case ']':
-                            tiles[i].Add(new Tile(grc, CollideType.Impassable, i, rowCount));
+                            tiles[i].Add(new Tile(gbr, CollideType.Impassable, i, rowCount));
                             break;
                         case '[':
-                            tiles[i].Add(new Tile(glc, CollideType.Impassable, i, rowCount));
+                            tiles[i].Add(new Tile(gbl, CollideType.Impassable, i, rowCount));
                             break;
                         case '-':
                             tiles[i].Add(new Tile(pc, CollideType.Platform, i, rowCount));
@@ -238,10 +235,10 @@ namespace SuperScooter
                             tiles[i].Add(new Tile(tree, CollideType.Impassable, i, rowCount));
                             break;
                         case 'L':
-                            tiles[i].Add(new Tile(gine, CollideType.Impassable, i, rowCount));
+                            tiles[i].Add(new Tile(gir, CollideType.Impassable, i, rowCount));
                             break;
                         case 'J':
-                            tiles[i].Add(new Tile(gin, CollideType.Impassable, i, rowCount));
+                            tiles[i].Add(new Tile(gil, CollideType.Impassable, i, rowCount));
                             break;
                         case 'u':
                             tiles[i].Add(new Tile(tl, CollideType.Platform, i, rowCount,
@@ -333,12 +330,12 @@ namespace SuperScooter
             // Read the background layout to determine where to put each tile
             rowCount = 0;
             do {
-                name = background.ReadLine();
-                numBackCols = name.Length;
+                line = background.ReadLine();
+                numBackCols = line.Length;
                 numBackRows++;
                 for(int i = 0; i < numBackCols; i++) {
                     this.background.Add(new List<Tile>());
-                    switch(name[i]) {
+                    switch(line[i]) {
                         case '1':
                             this.background[i].Add(new Tile(backSheet[0], CollideType.Passable, i, rowCount));
                             break;
@@ -369,12 +366,12 @@ namespace SuperScooter
             // Read the midground layout to determine where to put each tile
             rowCount = 0;
             do {
-                name = midground.ReadLine();
-                numMidCols = name.Length;
+                line = midground.ReadLine();
+                numMidCols = line.Length;
                 numMidRows++;
                 for(int i = 0; i < numMidCols; i++) {
                     this.midground.Add(new List<Tile>());
-                    switch(name[i]) {
+                    switch(line[i]) {
                         case '1':
                             this.midground[i].Add(new Tile(midSheet[0], CollideType.Passable, i, rowCount));
                             break;
@@ -467,8 +464,8 @@ namespace SuperScooter
                 }
 
             // Draw the night shade
-            if(nightShadeAlpha < DARKX_ALPHA_MAX && cameraPosition.X / Tile.SIZE > nightShadeStart)
-                nightShadeAlpha += DARKX_ALPHA_CHANGE;
+            if(nightShadeAlpha < NIGHT_SHADE_ALPHA_MAX && cameraPosition.X / Tile.SIZE > nightShadeStart)
+                nightShadeAlpha += NIGHT_SHADE_ALPHA_CHANGE;
             spriteBatch.Draw(nightShadeTexture, new Vector2(0, 0), new Color(Color.White, nightShadeAlpha));
            
             if(cheatOn)
@@ -480,9 +477,6 @@ namespace SuperScooter
             content.Unload();
             contentFont.Unload();
         }
-
-
-        #region Account for these changes
 
         public void setCheat(bool on) {
             if(on)
@@ -498,6 +492,5 @@ namespace SuperScooter
         private int SizeInTiles(int w) {
             return w / Tile.SIZE;
         }
-        #endregion
     }
 }
