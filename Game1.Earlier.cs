@@ -154,8 +154,7 @@ namespace SuperScooter
             bgMusic[0] = Content.Load<Song>("Sound/BackMusic2");
             for (int i = INITIAL_LEVEL; i <= MAX_LEVEL; i++)
             {
-                string name = "Sound/level" + i;
-                bgMusic[i] = Content.Load<Song>(name);
+                bgMusic[i] = Content.Load<Song>("Sound/level" + i);
             }
             if (MediaPlayer.State != MediaState.Paused)
                 MediaPlayer.Play(bgMusic[0]);
@@ -178,7 +177,6 @@ namespace SuperScooter
             #endregion
 
             #region Main Menu
-            Rectangle clientBounds = Window.ClientBounds;
             Texture2D mainMenuBg = Content.Load<Texture2D>("Textures/mainMenuBG");
             Texture2D cursorTexture = Content.Load<Texture2D>("Textures/acorn");
             Vector2 menuPosition = new Vector2(100.0f, 250.0f);

@@ -169,8 +169,7 @@ namespace SuperScooter
             //each level's BG music
             for(int i=INITIAL_LEVEL; i <= MAX_LEVEL; i++)
             {
-                string strFile = "Sound/level" + i;
-                bgMusic[i] = Content.Load<Song>(strFile);
+                bgMusic[i] = Content.Load<Song>("Sound/level" + i);
             }
             MediaPlayer.Play(bgMusic[0]);
             MediaPlayer.IsRepeating = true;
@@ -191,19 +190,18 @@ namespace SuperScooter
             soundEffects[(int)soundEffectNames["redo"]] = Content.Load<SoundEffect>("Sound/Scratch");
             #endregion
             #region textures
-            Rectangle clientBounds = Window.ClientBounds;
 
             #region menu backgrounds
             Texture2D background = Content.Load<Texture2D>("Textures/mainMenuBG");
             Texture2D pointer = Content.Load<Texture2D>("Textures/acorn");
-            Vector2 basePosition1 = new Vector2(100, 250);
-            Color normalColor1 = new Color(117, 87, 58);
-            Color selectedColor1 = Color.White;
-            mainMenu = new MMenu(basePosition1, background, pointer, Fonts[3], Fonts[4]);
+            Vector2 menuPosition = new Vector2(100, 250);
+            Color normalColor = new Color(117, 87, 58);
+            Color selectedColor = Color.White;
+            mainMenu = new MMenu(menuPosition, background, pointer, Fonts[3], Fonts[4]);
             mainMenu.MenuItemPaddingCoefficient = .1f;
             mainMenu.AbsolutePadding = false;
-            mainMenu.NormalColor = normalColor1;
-            mainMenu.SelectedColor = selectedColor1;
+            mainMenu.NormalColor = normalColor;
+            mainMenu.SelectedColor = selectedColor;
             mainMenu.AddMenuItem(_playGame);
             mainMenu.AddMenuItem(_instructions);
             mainMenu.AddMenuItem(_options);
@@ -212,11 +210,11 @@ namespace SuperScooter
             mainMenu.Visible = true;
             inMainMenu = true;
 
-            instructionsMenu = new MMenu(basePosition1, background, pointer, Fonts[2], Fonts[3]);
+            instructionsMenu = new MMenu(menuPosition, background, pointer, Fonts[2], Fonts[3]);
             instructionsMenu.Visible = false;
             inInstructions = false;
-            instructionsMenu.NormalColor = normalColor1;
-            instructionsMenu.SelectedColor = selectedColor1;
+            instructionsMenu.NormalColor = normalColor;
+            instructionsMenu.SelectedColor = selectedColor;
             instructionsMenu.AddMenuItem(_prev, new Vector2(70, 500), Color.White);
             instructionsMenu.AddMenuItem(_next, new Vector2(325, 500), Color.White);
             instructionsMenu.AddMenuItem(_returnToMain, new Vector2(60, 545), Color.White);
@@ -227,25 +225,25 @@ namespace SuperScooter
             instructionPanels[2] = Content.Load<Texture2D>("Textures/Menus/instruction3");
             instructionPanels[3] = Content.Load<Texture2D>("Textures/Menus/instruction4");
 
-            optionsMenu = new MMenu(new Vector2(basePosition1.X + 10, basePosition1.Y), background, pointer, Fonts[2], Fonts[3]);
+            optionsMenu = new MMenu(new Vector2(menuPosition.X + 10, menuPosition.Y), background, pointer, Fonts[2], Fonts[3]);
             optionsMenu.Visible = false;
             inOptions = false;
             optionsMenu.MenuItemPaddingCoefficient = .1f;
             optionsMenu.AbsolutePadding = false;
-            optionsMenu.NormalColor = normalColor1;
-            optionsMenu.SelectedColor = selectedColor1;
+            optionsMenu.NormalColor = normalColor;
+            optionsMenu.SelectedColor = selectedColor;
             optionsMenu.AddMenuItem(_selectSpriteColor);
             optionsMenu.AddMenuItem(_soundOptions);
             optionsMenu.AddMenuItem(_musicOptions);
             optionsMenu.AddMenuItem(_returnToMain, new Vector2(60, 500), Color.White);
 
-            colorOptionsMenu = new MMenu(new Vector2(basePosition1.X + 60, basePosition1.Y), background, pointer, Fonts[1], Fonts[2]);
+            colorOptionsMenu = new MMenu(new Vector2(menuPosition.X + 60, menuPosition.Y), background, pointer, Fonts[1], Fonts[2]);
             colorOptionsMenu.Visible = false;
             inColorOptions = false;
             colorOptionsMenu.MenuItemPaddingCoefficient = .1f;
             colorOptionsMenu.AbsolutePadding = false;
-            colorOptionsMenu.NormalColor = normalColor1;
-            colorOptionsMenu.SelectedColor = selectedColor1;
+            colorOptionsMenu.NormalColor = normalColor;
+            colorOptionsMenu.SelectedColor = selectedColor;
             colorOptionsMenu.AddMenuItem(_brown);
             colorOptionsMenu.AddMenuItem(_red);
             colorOptionsMenu.AddMenuItem(_orange);
@@ -264,31 +262,31 @@ namespace SuperScooter
             spriteChoices[5] = Content.Load<Texture2D>("Textures/squirrel_blue");
             spriteChoices[6] = Content.Load<Texture2D>("Textures/squirrel_purple");
 
-            soundOptionsMenu = new MMenu(new Vector2(basePosition1.X + 330, basePosition1.Y + 50), null, pointer, Fonts[1], Fonts[2]);
+            soundOptionsMenu = new MMenu(new Vector2(menuPosition.X + 330, menuPosition.Y + 50), null, pointer, Fonts[1], Fonts[2]);
             soundOptionsMenu.Visible = false;
             inSoundOptions = false;
             soundOptionsMenu.MenuItemPaddingCoefficient = .1f;
             soundOptionsMenu.AbsolutePadding = false;
-            soundOptionsMenu.NormalColor = normalColor1;
-            soundOptionsMenu.SelectedColor = selectedColor1;
+            soundOptionsMenu.NormalColor = normalColor;
+            soundOptionsMenu.SelectedColor = selectedColor;
             soundOptionsMenu.AddMenuItem(_on);
             soundOptionsMenu.AddMenuItem(_off);
 
-            musicOptionsMenu = new MMenu(new Vector2(basePosition1.X + 390, basePosition1.Y + 100), null, pointer, Fonts[1], Fonts[2]);
+            musicOptionsMenu = new MMenu(new Vector2(menuPosition.X + 390, menuPosition.Y + 100), null, pointer, Fonts[1], Fonts[2]);
             musicOptionsMenu.Visible = false;
             inMusicOptions = false;
             musicOptionsMenu.MenuItemPaddingCoefficient = .1f;
             musicOptionsMenu.AbsolutePadding = false;
-            musicOptionsMenu.NormalColor = normalColor1;
-            musicOptionsMenu.SelectedColor = selectedColor1;
+            musicOptionsMenu.NormalColor = normalColor;
+            musicOptionsMenu.SelectedColor = selectedColor;
             musicOptionsMenu.AddMenuItem(_on);
             musicOptionsMenu.AddMenuItem(_off);
 
-            creditsMenu = new MMenu(basePosition1, background, pointer, Fonts[2], Fonts[3]);
+            creditsMenu = new MMenu(menuPosition, background, pointer, Fonts[2], Fonts[3]);
             creditsMenu.Visible = false;
             inCredits = false;
-            creditsMenu.NormalColor = normalColor1;
-            creditsMenu.SelectedColor = selectedColor1;
+            creditsMenu.NormalColor = normalColor;
+            creditsMenu.SelectedColor = selectedColor;
             creditsMenu.AddMenuItem(_prev, new Vector2(70, 500), Color.White);
             creditsMenu.AddMenuItem(_next, new Vector2(325, 500), Color.White);
             creditsMenu.AddMenuItem(_returnToMain, new Vector2(60, 545), Color.White);

@@ -224,13 +224,13 @@ namespace SuperScooter
         /// <param name="x">The x location of the center of where to draw the sprite on-screen</param>
         /// <param name="y">The y location of the center of where to draw the sprite on-screen</param>
         public void Draw(SpriteBatch spriteBatch, int x, int y) {
-            Rectangle getSourceRect = getCurrentDrawRect();
+            Rectangle sourceRect = getCurrentDrawRect();
 
             // Draw the sprite scaled the appropriate amount - in its given direction
             if(currentDirection == sourceDirection)
-                spriteBatch.Draw(sourceImage, new Rectangle(x + 20, y + 20, frameDimensions.width, frameDimensions.height), getSourceRect, new Color(255, 255, 255, alphaValue), rotation, new Vector2(20, 20), SpriteEffects.None, 0f);
+                spriteBatch.Draw(sourceImage, new Rectangle(x + 20, y + 20, frameDimensions.width, frameDimensions.height), sourceRect, new Color(255, 255, 255, alphaValue), rotation, new Vector2(20, 20), SpriteEffects.None, 0f);
             else
-                spriteBatch.Draw(sourceImage, new Rectangle(x + 20, y + 20, frameDimensions.width, frameDimensions.height), getSourceRect, new Color(255, 255, 255, alphaValue), rotation, new Vector2(20, 20), SpriteEffects.FlipHorizontally, 0f);
+                spriteBatch.Draw(sourceImage, new Rectangle(x + 20, y + 20, frameDimensions.width, frameDimensions.height), sourceRect, new Color(255, 255, 255, alphaValue), rotation, new Vector2(20, 20), SpriteEffects.FlipHorizontally, 0f);
         }
 
 
@@ -244,13 +244,13 @@ namespace SuperScooter
         /// <param name="y">The y location of the center of where to draw the sprite on-screen</param>
         /// <param name="color">The color of the sprite, useful for enemies of the same sprite type to have different colors</param>
         public void Draw(SpriteBatch spriteBatch, int x, int y, Color color) {
-            Rectangle getSourceRect = getCurrentDrawRect();
+            Rectangle sourceRect = getCurrentDrawRect();
 
             // Draw the sprite scaled the appropriate amount - in its given direction
             if(currentDirection == sourceDirection)
-                spriteBatch.Draw(sourceImage, new Rectangle(x + 20, y + 20, frameDimensions.width, frameDimensions.height), getSourceRect, color, rotation, new Vector2(20, 20), SpriteEffects.None, 0f);
+                spriteBatch.Draw(sourceImage, new Rectangle(x + 20, y + 20, frameDimensions.width, frameDimensions.height), sourceRect, color, rotation, new Vector2(20, 20), SpriteEffects.None, 0f);
             else
-                spriteBatch.Draw(sourceImage, new Rectangle(x + 20, y + 20, frameDimensions.width, frameDimensions.height), getSourceRect, color, rotation, new Vector2(20, 20), SpriteEffects.FlipHorizontally, 0f);
+                spriteBatch.Draw(sourceImage, new Rectangle(x + 20, y + 20, frameDimensions.width, frameDimensions.height), sourceRect, color, rotation, new Vector2(20, 20), SpriteEffects.FlipHorizontally, 0f);
         }
 
         /// <summary>
