@@ -273,7 +273,7 @@ namespace SuperScooter
             if (dying)
                 enemySprite.Draw(spriteBatch, (int)(_dyingPosition.X - CameraPosition.X), (int)_dyingPosition.Y - CameraPosition.Y + Y_DISPLACEMENT_FOR_TILE_GRAPHICS);
             else
-                enemySprite.Draw(spriteBatch, (int)(shell.X - CameraPosition.X), (int)shell.Y - CameraPosition.Y + Y_DISPLACEMENT_FOR_TILE_GRAPHICS);
+                enemySprite.Draw(spriteBatch, shell.X - CameraPosition.X, shell.Y - CameraPosition.Y + Y_DISPLACEMENT_FOR_TILE_GRAPHICS);
         }
     }
 }
